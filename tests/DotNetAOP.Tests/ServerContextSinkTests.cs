@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Remoting.Messaging;
 using DotNetAOP.ServerContextSink.Demo;
 using DotNetAOP.ServerContextSink.Framework;
 using Xunit;
@@ -11,6 +12,31 @@ namespace DotNetAOP.Tests
         public double Fail()
         {
             throw new InvalidOperationException();
+        }
+    }
+
+    /// <summary>
+    /// Ends a sink chain: answers an asynchronous call on the reply sink, and keeps the reply it is handed.
+    /// </summary>
+    internal class ReplyingSink : IMessageSink
+    {
+        public IMessage Reply;
+
+        public IMessage SyncProcessMessage(IMessage msg)
+        {
+            Reply = msg;
+            return msg;
+        }
+
+        public IMessageCtrl AsyncProcessMessage(IMessage msg, IMessageSink replySink)
+        {
+            replySink.SyncProcessMessage(new ReturnMessage(3d, null, 0, null, (IMethodCallMessage) msg));
+            return null;
+        }
+
+        public IMessageSink NextSink
+        {
+            get { return null; }
         }
     }
 
@@ -50,6 +76,27 @@ namespace DotNetAOP.Tests
 
             Assert.Equal(1d, result);
             Assert.Contains("出现异常了:\t", lines);
+        }
+
+        [Fact]
+        public void AsyncReplyIsLoggedByEachSinkOnItsWayBack()
+        {
+            ReplyingSink end = new ReplyingSink();
+            IMessageSink chain = end;
+            foreach (AspectAttribute attr in typeof(Calculator).GetCustomAttributes(typeof(AspectAttribute), true))
+                chain = attr.CreateAspectSink(chain);
+            MethodCall call = new MethodCall(new[]
+            {
+                new Header("__MethodName", "Add"),
+                new Header("__TypeName", typeof(Calculator).AssemblyQualifiedName),
+                new Header("__MethodSignature", new[] { typeof(double), typeof(double) }),
+                new Header("__Args", new object[] { 1d, 2d }),
+            });
+
+            string[] lines = ConsoleCapture.Lines(() => chain.AsyncProcessMessage(call, end));
+
+            Assert.Equal(new[] { "普通方法:\tAdd", "普通方法:\tAdd" }, lines);
+            Assert.Equal(3d, ((IMethodReturnMessage) end.Reply).ReturnValue);
         }
     }
 }

@@ -52,11 +52,11 @@ namespace DotNetAOP.MessageSinkWithRealProxy.Demo
                 //如果需要改变返回的结果
                 bool change = false;
 
-                // The infinity check only applies to double results; a boxed value of another type
-                // skips it.
+                // The infinity and NaN check only applies to double results; a boxed value of another
+                // type skips it.
                 if (returnMessage.ReturnValue is double)
                 {
-                    if (double.IsInfinity((double)returnMessage.ReturnValue))
+                    if (double.IsInfinity((double)returnMessage.ReturnValue) || double.IsNaN((double)returnMessage.ReturnValue))
                         change = true;
                 }
 

@@ -59,7 +59,7 @@ namespace DotNetAOP.ServerContextSink.Demo
         /// </summary>
         private IMessage AsyncProcessMessage(IMessage msg)
         {
-            var callMsg = (msg as IMethodCallMessage);
+            var callMsg = (msg as IMethodMessage);
             var constructCallMsg = (callMsg as IConstructionCallMessage);
             if (constructCallMsg != null)
             {

@@ -34,11 +34,11 @@ namespace DotNetAOP.ServerContextSink.Demo
                 returnMsg = (IMethodReturnMessage)NextSink.SyncProcessMessage(msg);
 
                 var hasException = false;
-                // Floating division by zero does not throw, so an infinite double is treated as a
-                // failure as well.
+                // Floating division by zero does not throw, so an infinite or NaN double is treated as
+                // a failure as well.
                 if (returnMsg.ReturnValue is double)
                 {
-                    if (double.IsInfinity((double) returnMsg.ReturnValue))
+                    if (double.IsInfinity((double) returnMsg.ReturnValue) || double.IsNaN((double) returnMsg.ReturnValue))
                         hasException = true;
                 }
                 if (!hasException)
@@ -81,7 +81,7 @@ namespace DotNetAOP.ServerContextSink.Demo
 
         private IMessage AsyncProcessMessage(IMessage msg)
         {
-            var callMsg = (msg as IMethodCallMessage);
+            var callMsg = (msg as IMethodMessage);
             var constructCallMsg = (callMsg as IConstructionCallMessage);
             if (constructCallMsg != null)
             {
