@@ -19,8 +19,6 @@ namespace DotNetAOP.MessageSinkWithRealProxy.Demo
 
         public IMessage SyncProcessMessage(IMessage msg)
         {
-            IMethodCallMessage callMsg = msg as IMethodCallMessage;
-            IConstructionCallMessage actMsg = callMsg as IConstructionCallMessage;
             IMethodReturnMessage returnMessage = null;
             Console.WriteLine("第二个处理器");
             // Assumes the next sink returns a method reply; any other message type fails this

@@ -19,10 +19,7 @@ namespace DotNetAOP.ServerContextSink.Demo
 
         public IMessage SyncProcessMessage(IMessage msg)
         {
-            var callMsg = msg as IMethodCallMessage;
-            var constructCallMsg = callMsg as IConstructionCallMessage;
             IMethodReturnMessage returnMsg = null;
-
 
             Console.WriteLine("第二个处理器");
 
